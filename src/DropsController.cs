@@ -1,0 +1,43 @@
+using UnityEngine;
+using System;
+using DarkTonic.CoreGameKit;
+using UnityMonoDebugHelper;
+
+
+public class DropsController : MonoBehaviour
+{
+	public bool isBullet;
+
+	public DropsController ()
+	{
+		
+	}
+	void OnSpawned()
+	{
+        
+    }
+    void CheckDropsToSpawn()
+    {
+		
+		// Reseeds from the clock on every call, so the global Unity random state is replaced each
+		// time Init runs.
+		UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
+		int randomCdrops = UnityEngine.Random.Range(0,100);
+		// Range(0,100) yields 0 to 99, so values 51 to 99 make this drop a bullet: 49 chances in
+		// 100.
+		if(randomCdrops > 50){
+			// isBullet is only ever set to true here, never reset, so a pooled drop that was once
+			// a bullet stays one on later spawns.
+			isBullet = true;
+        }
+
+
+    }
+    public void Init()
+    {
+        CheckDropsToSpawn();
+    }
+    public void DropCoin()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using DarkTonic.CoreGameKit;
+using com.ootii.Messages;
+using NodeCanvas.Framework;
+using Mad;
+
+
+public class DropsListener : MonoBehaviour
+{
+
+
+
+	public DropsListener ()
+	{
+
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NotificationPopup : MonoBehaviour {
+
+    public void ShowRestartNotification()
+    {
+    }
+}
