@@ -1,0 +1,2 @@
+// Stand-in for the UnityMonoDebugHelper add-on: imported by a file that uses nothing from it.
+namespace UnityMonoDebugHelper { }
