@@ -61,6 +61,7 @@ namespace NodeCanvas.Framework
 	}
 }
 
-namespace NodeCanvas.Tasks { }
+// Imported by the files but unused; a namespace only reaches another assembly with a type in it.
+namespace NodeCanvas.Tasks { class Imported { } }
 
-namespace NodeCanvas.BehaviourTrees { }
+namespace NodeCanvas.BehaviourTrees { class Imported { } }

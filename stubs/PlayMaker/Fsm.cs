@@ -90,4 +90,5 @@ namespace HutongGames.PlayMaker
 	}
 }
 
-namespace HutongGames.PlayMaker.Actions { }
+// Imported by the files but unused; a namespace only reaches another assembly with a type in it.
+namespace HutongGames.PlayMaker.Actions { class Imported { } }
