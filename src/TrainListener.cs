@@ -32,18 +32,21 @@ public class TrainListener : MonoBehaviour, ICgkEventReceiver
 
     public void OnEnable()
     {
+        RegisterReceiver();
         MessageDispatcher.AddListener("PlayAnimation", OnPLayAnimation);
         MessageDispatcher.AddListener("DoorAnimation", OnDoorAnimation);
     }
 
     public void OnDisable()
     {
+        UnregisterReceiver();
         MessageDispatcher.RemoveListener("PlayAnimation", OnPLayAnimation);
         MessageDispatcher.RemoveListener("DoorAnimation", OnDoorAnimation);
     }
 
     public void OnDestroy()
     {
+        UnregisterReceiver();
         MessageDispatcher.RemoveListener("PlayAnimation", OnPLayAnimation);
         MessageDispatcher.RemoveListener("DoorAnimation", OnDoorAnimation);
     }
