@@ -33,7 +33,7 @@ public class PlayerKillableListener : KillableListener
 
     public override void Despawned()
     {
-        MessageDispatcher.SendMessage("PlayerDespawn");
+        MessageDispatcher.SendMessage("OnPlayerDespawn");
         LevelSettings.FireCustomEvent("Lives", transform);
         MasterAudio.FireCustomEvent("Dead", transform);
     }

@@ -141,7 +141,7 @@ public class Zombie : MonoBehaviour
         }
         else if (!player.isBullet)
         {
-            if (WorldVariableTracker.GetWorldVariable("grenade").CurrentIntValue == 0)
+            if (WorldVariableTracker.GetWorldVariable("Grenade").CurrentIntValue == 0)
             {
                 return;
             }
