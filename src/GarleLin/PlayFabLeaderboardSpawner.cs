@@ -31,7 +31,7 @@ namespace GarleLin
             get { return transform.childCount > 0; }
         }
 
-        private void OnAwake()
+        private void Awake()
         {
             loadingEffect.SetActive (false);    
         }
