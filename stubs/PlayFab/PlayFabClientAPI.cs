@@ -21,10 +21,31 @@ namespace PlayFab
         static readonly Dictionary<string, Dictionary<string, PlayerLeaderboardEntry>> boards = new Dictionary<string, Dictionary<string, PlayerLeaderboardEntry>>();
         static string playerId;
         static PlayerProfileModel player;
+        // Calls answer on a later frame, as a server does.
+        static readonly List<Action> pending = new List<Action>();
+        static Runner runner;
+
+        class Runner : MonoBehaviour
+        {
+            void Update()
+            {
+                Action[] due = pending.ToArray();
+                pending.Clear();
+                foreach (Action a in due)
+                    a();
+            }
+        }
 
         static PlayFabClientAPI()
         {
-            Engine.Resetting += () => { accounts.Clear(); friends.Clear(); boards.Clear(); playerId = null; player = null; };
+            Engine.Resetting += () => { accounts.Clear(); friends.Clear(); boards.Clear(); pending.Clear(); playerId = null; player = null; };
+        }
+
+        static void Later(Action call)
+        {
+            if (!runner)
+                runner = new GameObject("[PlayFab]").AddComponent<Runner>();
+            pending.Add(call);
         }
 
         // Host: another player's entry on a statistic, a friend of the signed-in player or not.
@@ -38,6 +59,11 @@ namespace PlayFab
         }
 
         public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Later(() => Login(request, resultCallback, errorCallback));
+        }
+
+        static void Login(LoginWithFacebookRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (string.IsNullOrEmpty(request.AccessToken) || (!request.CreateAccount && !accounts.Contains(request.AccessToken)))
             {
@@ -60,24 +86,23 @@ namespace PlayFab
 
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!NotLoggedIn(errorCallback))
-            {
+            Later(() => {
+                if (NotLoggedIn(errorCallback))
+                    return;
                 foreach (StatisticUpdate s in request.Statistics)
                     Keep(s.StatisticName, playerId, player, s.Value);
                 resultCallback(new UpdatePlayerStatisticsResult());
-            }
+            });
         }
 
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!NotLoggedIn(errorCallback))
-                resultCallback(Board(request.StatisticName, request.ProfileConstraints, false, request.MaxResultsCount ?? 10));
+            Later(() => { if (!NotLoggedIn(errorCallback)) resultCallback(Board(request.StatisticName, request.ProfileConstraints, false, request.MaxResultsCount ?? 10)); });
         }
 
         public static void GetFriendLeaderboard(GetFriendLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!NotLoggedIn(errorCallback))
-                resultCallback(Board(request.StatisticName, request.ProfileConstraints, true, int.MaxValue));
+            Later(() => { if (!NotLoggedIn(errorCallback)) resultCallback(Board(request.StatisticName, request.ProfileConstraints, true, int.MaxValue)); });
         }
 
         static bool NotLoggedIn(Action<PlayFabError> errorCallback)
