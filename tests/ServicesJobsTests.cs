@@ -172,7 +172,7 @@ public class ServicesJobsTests
     [Fact]
     public void UpdateStatisticsSubmitsHighScoreToFriendsBoard()
     {
-        WorldVariableTracker.GetWorldVariable("HighScore").CurrentIntValue = 1200;
+        WorldVariableTracker.Declare("HighScore", 1200);
         var update = new PlayFabUpdateStatistics { isSuccessEvent = new FsmEvent("ok"), isFailedEvent = new FsmEvent("fail") };
         var fsm = Enter(update);
         Engine.Step();
@@ -230,7 +230,7 @@ public class ServicesJobsTests
     [Fact]
     public void SetFundStoresCoins()
     {
-        WorldVariableTracker.GetWorldVariable("Coins").CurrentIntValue = 250;
+        WorldVariableTracker.Declare("Coins", 250);
         new GameObject("Shop").AddComponent<SetFund>().SetCoinsFund();
         Assert.Equal(250, DBManager.GetFunds("coins"));
     }
