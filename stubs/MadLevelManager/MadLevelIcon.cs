@@ -1,0 +1,12 @@
+// Stand-in for the Mad Level Manager add-on (MadLevelManager): the icon a layout shows for a level; the add-on Mad namespace, imported but unused.
+using UnityEngine;
+
+namespace MadLevelManager
+{
+    public class MadLevelIcon : MonoBehaviour
+    {
+        public string levelName;
+    }
+}
+
+namespace Mad { }
