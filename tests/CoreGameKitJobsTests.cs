@@ -13,15 +13,14 @@ public class CoreGameKitJobsTests
 {
 	public CoreGameKitJobsTests() { Engine.Reset(); }
 
-	// Builds a component on an inactive object, lets the scene set it up, then activates it.
-	static T Add<T>(Action<T> setUp = null, GameObject go = null) where T : Component
+	// Adds T to an inactive object, sets it up as the scene would, then activates it.
+	static T Add<T>(Action<T> setUp = null) where T : Component
 	{
-		go = go ?? new GameObject(typeof(T).Name);
-		bool active = go.activeSelf;
+		var go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
 		var c = go.AddComponent<T>();
 		if (setUp != null) setUp(c);
-		go.SetActive(active);
+		go.SetActive(true);
 		return c;
 	}
 
@@ -34,7 +33,7 @@ public class CoreGameKitJobsTests
 	static void Fire(string e) { LevelSettings.FireCustomEvent(e, null); }
 
 	// A pool prefab: an inactive object with a Killable whose listener is L.
-	static Transform Prefab<L>(PoolBoss boss, string item, int hp, Action<L, Killable> setUp) where L : KillableListener
+	static void Prefab<L>(PoolBoss boss, string item, int hp, Action<L, Killable> setUp) where L : KillableListener
 	{
 		var go = new GameObject(item);
 		go.SetActive(false);
@@ -45,7 +44,6 @@ public class CoreGameKitJobsTests
 		k.listener = l;
 		setUp(l, k);
 		boss.AddItem(item, go.transform);
-		return go.transform;
 	}
 
 	static PoolBoss Boss() { return new GameObject("PoolBoss").AddComponent<PoolBoss>(); }
