@@ -11,9 +11,9 @@ namespace DG.Tweening.Core
 
 namespace DG.Tweening
 {
-	public enum Ease { Unset, Linear, InOutQuad }
+	public enum Ease { Unset, Linear }
 	public enum LoopType { Restart, Yoyo }
-	public enum UpdateType { Normal, Late, Fixed }
+	public enum UpdateType { Normal }
 	public delegate void TweenCallback();
 
 	public static class DOTween

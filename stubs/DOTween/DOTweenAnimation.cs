@@ -15,7 +15,6 @@ namespace DG.Tweening
 		public string id;
 		public Vector3 endValueV3;
 		public float duration = 1;
-		public bool isRelative;
 		public bool autoPlay = true;
 
 		Tweener tween;
@@ -32,7 +31,7 @@ namespace DG.Tweening
 			if (animationType == DOTweenAnimationType.Move) tween = transform.DOMove(endValueV3, duration);
 			else if (animationType == DOTweenAnimationType.LocalMove) tween = transform.DOLocalMove(endValueV3, duration);
 			else tween = transform.DOScale(endValueV3, duration);
-			tween.SetRelative(isRelative).SetId(id).SetAutoKill(false);
+			tween.SetId(id).SetAutoKill(false);
 		}
 
 		// Restarts the tweens with that id of every DOTweenAnimation on this GameObject.
