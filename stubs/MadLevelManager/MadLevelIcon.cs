@@ -1,4 +1,4 @@
-// Stand-in for the Mad Level Manager add-on (MadLevelManager): the icon a layout shows for a level; the add-on Mad namespace, imported but unused.
+// Stand-in for the Mad Level Manager add-on (MadLevelManager): the icon a layout shows for a level.
 using UnityEngine;
 
 namespace MadLevelManager
@@ -8,5 +8,3 @@ namespace MadLevelManager
         public string levelName;
     }
 }
-
-namespace Mad { }
