@@ -199,10 +199,8 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeExact;
-        internal static double unscaledExact;
 
         public static float time { get { return (float)timeExact; } }
-        public static float unscaledTime { get { return (float)unscaledExact; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; }
@@ -212,7 +210,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            timeExact = unscaledExact = 0;
+            timeExact = 0;
             deltaTime = unscaledDeltaTime = 0;
             timeScale = 1;
             frameCount = 0;
@@ -222,7 +220,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = seconds;
-            unscaledExact += seconds;
             deltaTime = seconds * timeScale;
             timeExact += deltaTime;
         }
@@ -233,7 +230,6 @@ namespace UnityEngine
         private static System.Random generator = new System.Random(0);
 
         public static int seed { set { generator = new System.Random(value); } }
-        public static float value { get { return (float)generator.NextDouble(); } }
 
         /// <summary>An int from min up to but not including max (min when the range is empty).</summary>
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
@@ -248,7 +244,6 @@ namespace UnityEngine
         public static List<string> errors = new List<string>();
 
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
         public static void LogError(object message)
         {

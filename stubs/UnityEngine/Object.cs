@@ -84,7 +84,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         internal bool activeFlag = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -188,8 +187,6 @@ namespace UnityEngine
 
         /// <summary>The first active GameObject with that name.</summary>
         public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
-
-        public static GameObject FindWithTag(string tag) { return Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy); }
 
         internal void DestroyTree()
         {
@@ -313,12 +310,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-
     /// <summary>A running coroutine: a stack of enumerators and what the top one waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -363,11 +354,6 @@ namespace UnityEngine
                 {
                     double until = Time.timeExact + ((WaitForSeconds)y).seconds - 1e-6;
                     waiting = () => Time.timeExact >= until;
-                }
-                else if (y is WaitForSecondsRealtime)
-                {
-                    double until = Time.unscaledExact + ((WaitForSecondsRealtime)y).seconds - 1e-6;
-                    waiting = () => Time.unscaledExact >= until;
                 }
                 else if (y is Coroutine)
                 {
@@ -492,7 +478,6 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(source.name);
             clone.tag = source.tag;
-            clone.layer = source.layer;
             clone.activeFlag = source.activeFlag;
             map[source] = clone;
             map[source.transform] = clone.transform;
