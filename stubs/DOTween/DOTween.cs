@@ -91,7 +91,6 @@ namespace DG.Tweening
 	public class Tweener
 	{
 		internal object target;
-		internal string id;
 		internal bool independent, snapping, relative;
 		internal System.Func<float, Vector3> offset;
 		System.Func<Vector3> getter;
@@ -111,7 +110,7 @@ namespace DG.Tweening
 
 		public Tweener SetSpeedBased() { speedBased = true; return this; }
 		public Tweener SetRelative(bool isRelative) { relative = isRelative; return this; }
-		public Tweener SetId(string id) { this.id = id; return this; }
+		public Tweener SetId(string id) { return this; }
 		public Tweener SetDelay(float delay) { this.delay = delay; return this; }
 		public Tweener SetEase(Ease ease) { return this; }
 		public Tweener SetLoops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return this; }

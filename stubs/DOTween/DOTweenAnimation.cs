@@ -31,7 +31,7 @@ namespace DG.Tweening
 			if (animationType == DOTweenAnimationType.Move) tween = transform.DOMove(endValueV3, duration);
 			else if (animationType == DOTweenAnimationType.LocalMove) tween = transform.DOLocalMove(endValueV3, duration);
 			else tween = transform.DOScale(endValueV3, duration);
-			tween.SetId(id).SetAutoKill(false);
+			tween.SetAutoKill(false);
 		}
 
 		// Restarts the tweens with that id of every DOTweenAnimation on this GameObject.
