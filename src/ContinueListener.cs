@@ -23,7 +23,7 @@ public class ContinueListener : MonoBehaviour {
 	/// </summary>
 	public void Continue() {
 
-		int coin = WorldVariableTracker.GetWorldVariable("Continue").CurrentIntValue;
+		int coin = WorldVariableTracker.GetWorldVariable("Coins").CurrentIntValue;
 
 		if(coin < 100) {
 			continueButton.interactable = false;

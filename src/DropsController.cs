@@ -25,11 +25,7 @@ public class DropsController : MonoBehaviour
 		int randomCdrops = UnityEngine.Random.Range(0,100);
 		// Range(0,100) yields 0 to 99, so values 51 to 99 make this drop a bullet: 49 chances in
 		// 100.
-		if(randomCdrops > 50){
-			// isBullet is only ever set to true here, never reset, so a pooled drop that was once
-			// a bullet stays one on later spawns.
-			isBullet = true;
-        }
+		isBullet = randomCdrops > 50;
 
 
     }

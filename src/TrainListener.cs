@@ -102,9 +102,9 @@ public class TrainListener : MonoBehaviour, ICgkEventReceiver
         // The sound plays on every open request, even when no branch below moves a door.
         MasterAudio.FireCustomEvent("UubusinNatinTo", transform);
                     
-        // bothDoor takes precedence. Each single-door branch also needs the other single flag
-        // clear.
-        if (usedbothDoor)
+        // bothDoor, or first and second together, opens both. Each single-door branch also needs
+        // the other single flag clear.
+        if (usedbothDoor || (usedfirstDoor && usedsecondDoor))
         {
             for (int i = 0; i < firstDoor.Length; i++)
             {
@@ -134,7 +134,7 @@ public class TrainListener : MonoBehaviour, ICgkEventReceiver
 
     public void CloseDoor()
     {
-        if (usedbothDoor)
+        if (usedbothDoor || (usedfirstDoor && usedsecondDoor))
         {
             for (int i = 0; i < firstDoor.Length; i++)
             {

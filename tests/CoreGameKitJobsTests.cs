@@ -122,7 +122,6 @@ public class CoreGameKitJobsTests
 	{
 		Declare("Coins", 150);
 		Declare("HighestCoins", 60);
-		Declare("Continue", 99);
 		var checker = Add<CoinsChecker>(c => c.button = Add<Button>());
 		Add<CoinsListener>();
 		var wallet = Add<CoinsDisplayListener>();
@@ -136,6 +135,10 @@ public class CoreGameKitJobsTests
 		wallet.DeductCoins(71);
 		Assert.Equal(70, Get("Coins"));
 		var cont = Add<ContinueListener>(c => c.continueButton = Add<Button>());
+		Set("Coins", 150);
+		cont.Continue();
+		Assert.True(cont.continueButton.interactable);
+		Set("Coins", 60);
 		cont.Continue();
 		Assert.False(cont.continueButton.interactable);
 	}
@@ -263,6 +266,8 @@ public class CoreGameKitJobsTests
 		var drops = Add<DropsController>();
 		for (int i = 0; i < 1000 && !drops.isBullet; i++) drops.Init();
 		Assert.True(drops.isBullet);
+		for (int i = 0; i < 1000 && drops.isBullet; i++) drops.Init();
+		Assert.False(drops.isBullet);
 	}
 
 	[Fact]

@@ -270,7 +270,7 @@ public class GameFlowJobsTests : ICgkEventReceiver
 		var speed = Declare("Speed", 1f);
 		var go = new GameObject("hud");
 		go.SetActive(false);
-		go.AddComponent<WorldVariableDispatcher>().variableName = "Coins";
+		Fields(go.AddComponent<WorldVariableDispatcher>(), "isDispatchOnStart", true).variableName = "Coins";
 		go.AddComponent<WorldVariableDispatcher>().variableName = "Speed";
 		TextMeshProUGUI text = go.AddComponent<TextMeshProUGUI>(), tweened = go.AddComponent<TextMeshProUGUI>();
 		var listener = Fields(go.AddComponent<WorldVariableListenerTMPProInt>(), "textMesh", text, "prefix", "x", "variableName", "Coins");
@@ -285,7 +285,7 @@ public class GameFlowJobsTests : ICgkEventReceiver
 		speed.SetFloatValueIfAllowed(2.5f);
 		Assert.Equal("x8", text.text);
 		Assert.Equal("x5", tweened.text);
-		Assert.Equal(new[] { 5, 8 }, updates);
+		Assert.Equal(new[] { 5, 5, 5, 8 }, updates);
 		Assert.Equal("Speed", floats[0].Filter);
 		Assert.Equal(2.5f, ((WorldVariableData<float>)floats[0].Data).newValue);
 	}

@@ -159,9 +159,12 @@ public class ServicesJobsTests
         AccessToken.CurrentAccessToken = new AccessToken("", "7");
         var login = new PlayFabLoginWithFacebook { isSuccessEvent = new FsmEvent("ok"), isFailedEvent = new FsmEvent("fail"), errorMessage = new FsmString() };
         var fsm = Enter(login);
+        fsm.transitions["fail"] = new UpdateInputFieldStatus { message = login.errorMessage };
+        string shown = null;
+        com.ootii.Messages.MessageDispatcher.AddListener("INPUTFIELD_STATUS_UPDATED", m => shown = (string)m.Data);
         Engine.Step();
         Assert.Equal(new[] { "fail" }, fsm.events);
-        Assert.Equal(Subscription.SubscriptionResultCode.Instance.GetByCode("WWW_ERROR").message, login.errorMessage.Value);
+        Assert.Equal(Subscription.SubscriptionResultCode.Instance.GetByCode("WWW_ERROR").message, shown);
         Assert.False(PlayFabClientAPI.IsClientLoggedIn());
         AccessToken.CurrentAccessToken = new AccessToken("tok", "7");
         fsm = Enter(login);

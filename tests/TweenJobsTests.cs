@@ -163,6 +163,11 @@ public class TweenJobsTests : ICgkEventReceiver
 		tl.OnSpawned();
 		Send("DoorAnimation", "OpenDoor");
 		Assert.Equal(new[] { 0f, 1f }, new[] { d1.transform.localPosition.x, d2.transform.localPosition.x });
+		var first = ScriptableObject.CreateInstance<WaveConfig>(); first.firstDoor = true;
+		waves.wavesconfig.Add(first); waves.waveObject.Add(null);
+		tl.OnSpawned();
+		Send("DoorAnimation", "OpenDoor");
+		Assert.Equal(new[] { 1f, 1f }, new[] { d1.transform.localPosition.x, d2.transform.localPosition.x });
 		Send("PlayAnimation", "Arrive");
 		Assert.Equal(new Vector3(0, -3, 0), train.transform.localPosition);
 		tl.DespawnThisTrain();

@@ -277,5 +277,10 @@ public class UiJobsTests
 		Assert.Equal(1, done);
 		Engine.Run(0.5f);
 		Assert.Equal(2, done);
+		items.ForEach(e => e.isVisible = false);
+		cascade.CascadeIn(new List<GameObject> { items[0].gameObject, items[1].gameObject });
+		Engine.Run(1.5f);
+		Assert.Equal(new[] { true, true, false }, items.ConvertAll(e => e.isVisible));
+		Assert.Equal(3, done);
 	}
 }

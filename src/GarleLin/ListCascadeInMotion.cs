@@ -38,8 +38,7 @@ namespace GarleLin
                     => GetUIElement(nextElement).Show(false));
 			}
 
-			// Listeners on the last element are not cleared, so each cascade adds one more
-			// completion callback.
+			GetUIElement(elements[elements.Count - 1]).onInAnimationsFinish.RemoveAllListeners();
 			GetUIElement(elements[elements.Count - 1]).onInAnimationsFinish.AddListener(() => {
 				if (OnCascadeComplete != null) OnCascadeComplete.Invoke();
 			});

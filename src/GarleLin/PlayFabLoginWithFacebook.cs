@@ -40,12 +40,12 @@ namespace GarleLin
 
         private void OnLoginFailure(PlayFabError error)
         {
+            // The text always comes from the WWW_ERROR entry, whatever the PlayFab error, and is
+            // set before the failure event fires.
+            errorMessage.Value = Subscription.SubscriptionResultCode.Instance.GetByCode("WWW_ERROR").message;
+
             if (isFailedEvent != null)
                 Fsm.Event (isFailedEvent);
-
-            // The text always comes from the WWW_ERROR entry, whatever the PlayFab error, and is
-            // set after the failure event has fired.
-            errorMessage.Value = Subscription.SubscriptionResultCode.Instance.GetByCode("WWW_ERROR").message;
 
         }
     }

@@ -17,7 +17,10 @@ namespace GarleLin
 
 		private void Start ()
 		{
-
+			if (isDispatchOnStart) {
+				var value = WorldVariableTracker.GetWorldVariable(variableName).CurrentIntValue;
+				UpdateValue(value, value);
+			}
 		}
 
 		public override void UpdateValue(int newValue, int oldVal)
