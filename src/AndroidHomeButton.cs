@@ -40,6 +40,7 @@ public class AndroidHomeButton : MonoBehaviour {
 	public void GameBegin(IMessage message)
 	{
 		isGameBegin = true;
+		isReturnToMainMenu = false;
 	}
 	
 	/// <summary>
@@ -88,7 +89,7 @@ public class AndroidHomeButton : MonoBehaviour {
 
 	public void MainMenu(IMessage message)
 	{
-		isReturnToMainMenu =false;
+		isReturnToMainMenu = true;
 		fsm.StartBehaviour();
 		MasterAudio.UnpauseMixer();
 		onResume.Invoke();

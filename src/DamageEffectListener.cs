@@ -11,6 +11,8 @@ public class DamageEffectListener : MonoBehaviour {
 	public GameObject noammo;
 	public GameObject nogrenade;
 
+	private Coroutine damage;
+
 	public void OnEnable()
 	{
 		MessageDispatcher.AddListener("OnTakingDamage", OnTakingDamage);
@@ -36,9 +38,10 @@ public class DamageEffectListener : MonoBehaviour {
 
 	public void OnTakingDamage(IMessage message)
 	{
-		// Overlapping hits start separate coroutines. The first one to finish hides the shared
-		// effect.
-		StartCoroutine(Effect(effect, 0.4f));
+		// A later hit stops the earlier hit's coroutine, so the effect shows for the full delay
+		// after the last hit.
+		if (damage != null) StopCoroutine(damage);
+		damage = StartCoroutine(Effect(effect, 0.4f));
 	}
 
 	/// <summary>

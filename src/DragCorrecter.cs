@@ -16,8 +16,11 @@ public class DragCorrecter : MonoBehaviour
 	void Start()
     {
         // The multiplication comes before the division so integer math keeps its precision, for
-        // example 6 * 440 / 220 = 12. When Screen.dpi is 0 the threshold becomes 0.
+        // example 6 * 440 / 220 = 12. When Screen.dpi is 0, or low enough to give 0, the
+        // standard threshold is kept.
         dragTH = baseTH * (int) Screen.dpi / basePPI;
+        if (dragTH == 0)
+            dragTH = baseTH;
 
         // Event Systemに値をセット
         UnityEngine.EventSystems.EventSystem stdEventSystem = GetComponent<UnityEngine.EventSystems.EventSystem>();

@@ -89,14 +89,8 @@ public class DropsBulletKillableListener : KillableListener
 
     public override void Spawned(Killable newKillable)
     {
-        System.DateTime theTime = System.DateTime.Now;
-
-        // Reseeding from the clock on every spawn means two drops spawned within the same tick
-        // roll the same number.
-        Random.seed = (int)theTime.Ticks;
-
-        // Range(0, 100) gives 0 to 99, so percentCahnce 0 still shows on a roll of 0, and 99 or
-        // more always shows.
+        // Range(0, 100) gives 0 to 99, so percentCahnce 0 never shows, and 100 or more always
+        // shows.
         int Percentage = Random.Range(0, 100);
 
         int number = WorldVariableTracker.GetWorldVariable("TotalNumberOfZombiesPerWave").CurrentIntValue;
@@ -107,7 +101,7 @@ public class DropsBulletKillableListener : KillableListener
             isActive = true;
         }
 
-        else if (Percentage <= percentCahnce)
+        else if (Percentage < percentCahnce)
         {
             killabe.GetComponent<SpriteRenderer>().enabled = true;
             isActive = true;

@@ -32,8 +32,6 @@ public class DropsCoinKillableListener : KillableListener
 
     public override void Despawned()
     {
-        System.DateTime theTime = System.DateTime.Now;
-        Random.seed = (int)theTime.Ticks;
         {
             // Range(1, 10) on ints gives 1 to 9, never 10.
             int barryValue = Random.Range(1, 10);

@@ -19,9 +19,6 @@ public class DropsController : MonoBehaviour
     void CheckDropsToSpawn()
     {
 		
-		// Reseeds from the clock on every call, so the global Unity random state is replaced each
-		// time Init runs.
-		UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
 		int randomCdrops = UnityEngine.Random.Range(0,100);
 		// Range(0,100) yields 0 to 99, so values 51 to 99 make this drop a bullet: 49 chances in
 		// 100.

@@ -86,8 +86,6 @@ public class SplatKillableListener : KillableListener
 
     public override void Spawned(Killable newKillable)
     {
-        // Reseeds from the clock tick count cast to int, which keeps only the low 32 bits.
-        Random.seed = (int)System.DateTime.Now.Ticks;
         // The upper bound is exclusive: with 3 sprites the index is 0, 1 or 2. An empty list
         // leaves no valid index.
         int rand = Random.Range(0, sprites.Count);

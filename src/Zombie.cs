@@ -73,8 +73,12 @@ public class Zombie : MonoBehaviour
         if (col.tag == "turnstile")
         {
             // Paused on every stay as well as on enter, so the zombie keeps stopping while it
-            // touches the turnstile even after something else resumes it.
-            pathswither.move.Pause();
+            // touches the turnstile even after something else resumes it, until the turnstile is
+            // down to one hit point and the zombie walks on.
+            if (col.GetComponent<Killable>().CurrentHitPoints > 1)
+            {
+                pathswither.move.Pause();
+            }
             if (isGamePause)
             {
                 return;
@@ -104,12 +108,13 @@ public class Zombie : MonoBehaviour
 
     /// <summary>
     /// The 1 damage lands three seconds later, so several queued coroutines can still hit after the
-    /// zombie has moved on.
+    /// zombie has moved on, but none lands on a turnstile already down to one hit point.
     /// </summary>
     private IEnumerator TakeDamageTurnstile(Collider2D col)
     {
         yield return new WaitForSeconds(3f);
-        col.GetComponent<Killable>().TakeDamage(1);
+        if (col.GetComponent<Killable>().CurrentHitPoints > 1)
+            col.GetComponent<Killable>().TakeDamage(1);
     }
 
     public void OnTriggerExit2D(Collider2D col)

@@ -12,6 +12,8 @@ public class ZombieKillableListener : KillableListener
 {
     [SerializeField] public SpriteRenderer sprite;
 
+    private Coroutine groan;
+
     private void Start()
     {
         
@@ -24,8 +26,8 @@ public class ZombieKillableListener : KillableListener
 
     public override void Despawning(TriggeredSpawner.EventType eType)
     {
-        // StopCoroutine is given a fresh enumerator here, not the one started in Spawned.
-        StopCoroutine(OnZombieSoundStart());
+        // Stops the groan that is running now, the latest one started.
+        StopCoroutine(groan);
         
     }
 
@@ -112,7 +114,7 @@ public class ZombieKillableListener : KillableListener
     {
         // The color is reset because a pooled zombie may come back still tinted from a hit.
         sprite.color = NormalizedColor(255,255,255,255);
-        StartCoroutine(OnZombieSoundStart());
+        groan = StartCoroutine(OnZombieSoundStart());
     }
     
     private IEnumerator OnZombieSoundStart()
@@ -127,7 +129,7 @@ public class ZombieKillableListener : KillableListener
         MasterAudio.FireCustomEvent("Zombie", transform);
         // Starts itself again, so the groan repeats every 1 to 2.5 seconds for as long as the
         // coroutine runs.
-        StartCoroutine(OnZombieSoundStart());
+        groan = StartCoroutine(OnZombieSoundStart());
         
     }
 }

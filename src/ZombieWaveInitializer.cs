@@ -167,13 +167,13 @@ public class ZombieWaveInitializer : MonoBehaviour
             }
             waveObject[waveCounter-1].gameObject.SetActive(false);
         }
-        // After the last wave, every wave object is turned off and destroyed.
+        // After the last wave, every wave object is turned off and returned to its pool.
         if (waveCounter == waveObject.Count)
         {
             for (int i = 0; i < waveObject.Count; i++)
             {
                 waveObject[i].gameObject.SetActive(false);
-                Destroy(waveObject[i].gameObject);
+                PoolBoss.Despawn(waveObject[i].transform);
             }
         }
     }

@@ -268,6 +268,12 @@ public class CoreGameKitJobsTests
 		Assert.True(drops.isBullet);
 		for (int i = 0; i < 1000 && drops.isBullet; i++) drops.Init();
 		Assert.False(drops.isBullet);
+		UnityEngine.Random.seed = 7;
+		int first = UnityEngine.Random.Range(0, 100), second = UnityEngine.Random.Range(0, 100);
+		UnityEngine.Random.seed = 7;
+		drops.Init();
+		Assert.Equal(first > 50, drops.isBullet);
+		Assert.Equal(second, UnityEngine.Random.Range(0, 100));
 	}
 
 	[Fact]

@@ -211,6 +211,11 @@ public class GameFlowJobsTests : ICgkEventReceiver
 		SendMessage("OnMainMenu");
 		Assert.False(flow.isPaused || MasterAudio.mixerPaused);
 		Assert.Equal("OnPause focus OnResume resume OnPause focus resume", string.Join(" ", calls));
+		Focus(true);
+		Assert.False(flow.isPaused);
+		SendMessage("OnGameBegin");
+		Focus(true);
+		Assert.True(flow.isPaused);
 	}
 
 	[Fact]

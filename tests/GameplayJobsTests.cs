@@ -135,7 +135,7 @@ public class GameplayJobsTests
 		Assert.Contains("DumadamiSila", MasterAudio.firedEvents);
 		Engine.Run(2.1f);
 		Assert.Equal(2, flow.receivedEvents.Count);
-		Assert.False(waves[0] || waves[1]);
+		Assert.Same(waves[1].transform, Spawn("w2"));
 	}
 
 	[Fact]
@@ -270,7 +270,7 @@ public class GameplayJobsTests
 		Stay(z, col, 5);
 		LevelSettings.IsGameOver = false;
 		z.OnTriggerEnter2D(col);
-		Stay(z, col, 5);
+		Stay(z, col, 10);
 		Engine.Run(2.9f);
 		Assert.Equal(2, hp.CurrentHitPoints);
 		Engine.Run(0.2f);
@@ -281,11 +281,14 @@ public class GameplayJobsTests
 		Stay(z, col, 1);
 		Engine.Run(0.2f);
 		Assert.Equal(1f, z.transform.position.x, 3);
+		Stay(z, col, 1);
+		Engine.Run(0.2f);
+		Assert.Equal(2f, z.transform.position.x, 3);
 		z.OnTriggerEnter2D(col);
 		Engine.Run(0.2f);
 		z.OnTriggerExit2D(col);
 		Engine.Run(0.2f);
-		Assert.Equal(2f, z.transform.position.x, 3);
+		Assert.Equal(3f, z.transform.position.x, 3);
 	}
 
 	[Fact]

@@ -103,10 +103,12 @@ public class LevelMapJobsTests
 	public void GetIconActions_GiveTheRightIcon()
 	{
 		Run(new MadGenerateLevels());
+		var icon = new FsmGameObject();
+		Run(new GetLastCompletedIcon { icon = icon });
+		Assert.Null(icon.Value);
 		MadLevelProfile.SetCompleted("1-1", true);
 		Run(new MadCanUnlockNextLevel());
 		MadLevelProfile.SetLocked("Bonus", false);
-		var icon = new FsmGameObject();
 		Run(new GetFreshCompletedIcon { icon = icon });
 		Assert.Equal("1-1", icon.Value.name);
 		Run(new GetFreshUnlockedIcon { icon = icon });

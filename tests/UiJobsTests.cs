@@ -130,7 +130,7 @@ public class UiJobsTests
 		width.SetPreferredWidth(120);
 		Assert.Equal(120f, width.GetComponent<LayoutElement>().preferredWidth);
 		width.ClearPreferredWidth();
-		Assert.Equal(0f, width.GetComponent<LayoutElement>().preferredWidth);
+		Assert.Equal(-1f, width.GetComponent<LayoutElement>().preferredWidth);
 
 		var order = Add<SortingOrderSetter>();
 		Set(order, "sortingOrder", 5);

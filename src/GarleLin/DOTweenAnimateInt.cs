@@ -55,8 +55,9 @@ namespace GarleLin
 
 		public void DoPlay()
 	    {
-			// A new tweener is made on every call, and the field keeps only the latest, so a tween
-			// that is still running keeps going alongside it.
+			// A new tweener is made on every call, and the field keeps only the latest, so the
+			// earlier one is killed first rather than left running alongside it.
+			if (tweener != null) tweener.Kill();
 			tweener = DOTween.To (() => variable, x => variable = x, to, duration);
 
 			if (setSpeedBased) {

@@ -43,9 +43,10 @@ namespace GarleLin
 
         public override void OnEnter()
         {
-            // Uses whatever level MadTools reports as last completed. The icon lookup happens in
-            // the current layout.
-            icon.Value = MadLayout.currentLayout.GetIcon(MadTools.GetLastCompletedLevel().name).gameObject;
+            // Uses whatever level MadTools reports as last completed, if any. The icon lookup
+            // happens in the current layout.
+            if (MadTools.GetLastCompletedLevel() != null)
+                icon.Value = MadLayout.currentLayout.GetIcon(MadTools.GetLastCompletedLevel().name).gameObject;
             Finish();
         }
     }

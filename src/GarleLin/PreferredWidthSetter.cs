@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace GarleLin
 {
     /// <summary>
-    /// Width 0 is what ClearPreferredWidth writes.
+    /// Width -1, the unset value, is what ClearPreferredWidth writes.
     /// </summary>
     [RequireComponent(typeof(LayoutElement))]
 	public class PreferredWidthSetter : MonoBehaviour 
@@ -16,7 +16,7 @@ namespace GarleLin
 
 		public void ClearPreferredWidth ()
 		{
-			GetComponent<LayoutElement>().preferredWidth = 0;
+			GetComponent<LayoutElement>().preferredWidth = -1;
 		}
 	}
 }

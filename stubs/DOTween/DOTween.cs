@@ -123,6 +123,7 @@ namespace DG.Tweening
 		public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
 		public void Play() { playing = true; }
 		public void Pause() { playing = false; }
+		public void Kill() { DOTween.Remove(this); }
 
 		internal void Restart() { Rewind(); playing = true; }
 
