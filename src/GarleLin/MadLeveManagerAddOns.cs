@@ -45,8 +45,9 @@ namespace GarleLin
         {
             // Uses whatever level MadTools reports as last completed, if any. The icon lookup
             // happens in the current layout.
-            if (MadTools.GetLastCompletedLevel() != null)
-                icon.Value = MadLayout.currentLayout.GetIcon(MadTools.GetLastCompletedLevel().name).gameObject;
+            MadLevelManager.MadLevelConfiguration.Level lastCompletedLevel = MadTools.GetLastCompletedLevel();
+            if (lastCompletedLevel != null)
+                icon.Value = MadLayout.currentLayout.GetIcon(lastCompletedLevel.name).gameObject;
             Finish();
         }
     }
