@@ -91,17 +91,17 @@ public class DropsBulletKillableListener : KillableListener
     {
         // Range(0, 100) gives 0 to 99, so percentCahnce 0 never shows, and 100 or more always
         // shows.
-        int Percentage = Random.Range(0, 100);
+        int percentage = Random.Range(0, 100);
 
-        int number = WorldVariableTracker.GetWorldVariable("TotalNumberOfZombiesPerWave").CurrentIntValue;
+        int totalZombies = WorldVariableTracker.GetWorldVariable("TotalNumberOfZombiesPerWave").CurrentIntValue;
         // An empty wave always shows the drop, whatever the roll.
-        if(number == 0)
+        if(totalZombies == 0)
         {
             killabe.GetComponent<SpriteRenderer>().enabled = true;
             isActive = true;
         }
 
-        else if (Percentage < percentCahnce)
+        else if (percentage < percentCahnce)
         {
             killabe.GetComponent<SpriteRenderer>().enabled = true;
             isActive = true;

@@ -34,13 +34,13 @@ public class DropsCoinKillableListener : KillableListener
     {
         {
             // Range(1, 10) on ints gives 1 to 9, never 10.
-            int barryValue = Random.Range(1, 10);
+            int coinValue = Random.Range(1, 10);
             {
                 int currCount = WorldVariableTracker.GetWorldVariable("Coins").CurrentIntValue;
 
                 // Reads and writes Coins in two steps; if the variable's limits block the write,
                 // the coins are lost.
-                WorldVariableTracker.GetWorldVariable("Coins").SetIntValueIfAllowed(currCount + barryValue);
+                WorldVariableTracker.GetWorldVariable("Coins").SetIntValueIfAllowed(currCount + coinValue);
 				// Tells listeners of CoinsCurrentCount that the total changed.
 				LevelSettings.FireCustomEvent("CoinsCurrentCount", transform, true);
 				// Rewinding the move tween puts the pooled coin back at its start point for its

@@ -12,14 +12,14 @@ public class DropsCondition : MonoBehaviour {
 		public BBParameter<string> worldVariableName;
 		public ParadoxNotion.CompareMethod comapare;
 		public BBParameter<int> valueA;
-		int worlrVariable;
+		int worldVariable;
 		/// <summary>
 		/// Reads the named world variable's integer value on every check, so the result follows
 		/// live changes during play.
 		/// </summary>
 		protected override bool OnCheck() {
-			worlrVariable = WorldVariableTracker.GetWorldVariable (worldVariableName.value).CurrentIntValue;
-			return OperationTools.Compare (worlrVariable, valueA.value, comapare);
+			worldVariable = WorldVariableTracker.GetWorldVariable (worldVariableName.value).CurrentIntValue;
+			return OperationTools.Compare (worldVariable, valueA.value, comapare);
 		}
 	}
 }

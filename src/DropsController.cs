@@ -19,10 +19,10 @@ public class DropsController : MonoBehaviour
     void CheckDropsToSpawn()
     {
 		
-		int randomCdrops = UnityEngine.Random.Range(0,100);
+		int randomDrops = UnityEngine.Random.Range(0,100);
 		// Range(0,100) yields 0 to 99, so values 51 to 99 make this drop a bullet: 49 chances in
 		// 100.
-		isBullet = randomCdrops > 50;
+		isBullet = randomDrops > 50;
 
 
     }

@@ -19,8 +19,8 @@ public class MessageEventDispatcher : MonoBehaviour
 	{
         // Looks up the object named GameFlow on every call. Find only sees active objects, and a
         // null result makes the next line throw.
-        GameObject gameObject = GameObject.Find("GameFlow");
-        gameObject.GetComponent<GraphOwner>().SendEvent(eventName);
+        GameObject gameFlow = GameObject.Find("GameFlow");
+        gameFlow.GetComponent<GraphOwner>().SendEvent(eventName);
 
     }
 

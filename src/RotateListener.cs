@@ -68,8 +68,8 @@ public class RotateListener : MonoBehaviour
 
             // Bullets come from the LookAt pool. Grenades come from PoolBoss and are parented
             // under poolboss.
-            var enemy = PathologicalGames.PoolManager.Pools["LookAt"].Spawn("bullet", new Vector3(pointToWorldPosition.x, -pointToWorldPosition.y, 0), Quaternion.identity);
-            transform.LookAt(enemy);
+            var bullet = PathologicalGames.PoolManager.Pools["LookAt"].Spawn("bullet", new Vector3(pointToWorldPosition.x, -pointToWorldPosition.y, 0), Quaternion.identity);
+            transform.LookAt(bullet);
             GetComponentInChildren<Animator>().SetTrigger("Shot");
 
             // Decremented after the shot, so the last bullet still fires: 1 becomes 0, and the
@@ -78,9 +78,9 @@ public class RotateListener : MonoBehaviour
         }
         else if (!isBullet)
         {
-            int currentBullet = WorldVariableTracker.GetWorldVariable("Grenade").CurrentIntValue;
+            int currentGrenade = WorldVariableTracker.GetWorldVariable("Grenade").CurrentIntValue;
 
-            if (currentBullet == 0)
+            if (currentGrenade == 0)
             {
                 MessageDispatcher.SendMessage("OnNoGrenade");
                 return;
@@ -91,10 +91,10 @@ public class RotateListener : MonoBehaviour
             touchPos.x = gesture.position.x;
             touchPos.y = Camera.main.pixelHeight - gesture.position.y;
             pointToWorldPosition = Camera.main.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, 0));
-            var enemy = PoolBoss.Spawn("grenade", new Vector3(pointToWorldPosition.x, -pointToWorldPosition.y, 0), Quaternion.identity, poolboss);
-            transform.LookAt(enemy);
+            var grenade = PoolBoss.Spawn("grenade", new Vector3(pointToWorldPosition.x, -pointToWorldPosition.y, 0), Quaternion.identity, poolboss);
+            transform.LookAt(grenade);
 
-            WorldVariableTracker.GetWorldVariable("Grenade").SetIntValueIfAllowed(currentBullet - 1);
+            WorldVariableTracker.GetWorldVariable("Grenade").SetIntValueIfAllowed(currentGrenade - 1);
         }
 
     }

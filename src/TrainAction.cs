@@ -118,7 +118,7 @@ public class TrainAction : MonoBehaviour {
 	[Category("Train")]
 	public class SetWorldVariableValue : ActionTask {
 
-		int worlrVariable;
+		int worldVariable;
 		int returnValue;
 		public BBParameter<string> worldVariableName;
 
@@ -128,10 +128,10 @@ public class TrainAction : MonoBehaviour {
 		public BBParameter<int> valueA;
 		protected override void OnExecute()
 		{
-			worlrVariable = WorldVariableTracker.GetWorldVariable (worldVariableName.value).CurrentIntValue;
+			worldVariable = WorldVariableTracker.GetWorldVariable (worldVariableName.value).CurrentIntValue;
 			// Applies Operation with the stored value on the left: for Subtract and stored 10,
 			// valueA 3 gives 7.
-			returnValue = OperationTools.Operate (worlrVariable ,valueA.value,Operation);
+			returnValue = OperationTools.Operate (worldVariable ,valueA.value,Operation);
 			WorldVariableTracker.GetWorldVariable (worldVariableName.value).SetIntValueIfAllowed (returnValue);
 			EndAction(true);
 		}

@@ -95,8 +95,8 @@ public class WaveTriggeredSpawnerListener : TriggeredSpawnerListener
         // its parents.
         if (zombieCount == zombies.Count - 1)
         {
-            ZombieWaveInitializer tp = GetComponentInParent<ZombieWaveInitializer>();
-            tp.WaveFinishedCounter();
+            ZombieWaveInitializer initializer = GetComponentInParent<ZombieWaveInitializer>();
+            initializer.WaveFinishedCounter();
         }
     }
 

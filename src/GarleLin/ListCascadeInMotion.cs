@@ -64,9 +64,9 @@ namespace GarleLin
 
 			// The list includes target itself, because GetComponentsInChildren returns the root as
 			// well as the children.
-			Transform[] transfomrs = target.GetComponentsInChildren<Transform>();
-			for (int i = 0; i < transfomrs.Length; i++) {
-				elements.Add (transfomrs[i].gameObject);
+			Transform[] transforms = target.GetComponentsInChildren<Transform>();
+			for (int i = 0; i < transforms.Length; i++) {
+				elements.Add (transforms[i].gameObject);
 			}
 		}
 
