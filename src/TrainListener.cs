@@ -33,25 +33,25 @@ public class TrainListener : MonoBehaviour, ICgkEventReceiver
     public void OnEnable()
     {
         RegisterReceiver();
-        MessageDispatcher.AddListener("PlayAnimation", OnPLayAnimation);
+        MessageDispatcher.AddListener("PlayAnimation", OnPlayAnimation);
         MessageDispatcher.AddListener("DoorAnimation", OnDoorAnimation);
     }
 
     public void OnDisable()
     {
         UnregisterReceiver();
-        MessageDispatcher.RemoveListener("PlayAnimation", OnPLayAnimation);
+        MessageDispatcher.RemoveListener("PlayAnimation", OnPlayAnimation);
         MessageDispatcher.RemoveListener("DoorAnimation", OnDoorAnimation);
     }
 
     public void OnDestroy()
     {
         UnregisterReceiver();
-        MessageDispatcher.RemoveListener("PlayAnimation", OnPLayAnimation);
+        MessageDispatcher.RemoveListener("PlayAnimation", OnPlayAnimation);
         MessageDispatcher.RemoveListener("DoorAnimation", OnDoorAnimation);
     }
 
-    public void OnPLayAnimation(IMessage message)
+    public void OnPlayAnimation(IMessage message)
     {
         string state = (string)message.Data;
         // message.Data must be a string tween id, because the cast throws for other types.

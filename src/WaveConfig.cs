@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Per-wave data copied field by field onto a WaveTriggeredSpawnerListener by
-/// ZombieWaveInitializer.Evauate.
+/// ZombieWaveInitializer.Evaluate.
 /// </summary>
 public class WaveConfig : ScriptableObject
 {

@@ -95,7 +95,7 @@ public class ZombieWaveInitializer : MonoBehaviour
 
             WaveTriggeredSpawnerListener listener = wave.GetComponent<WaveTriggeredSpawnerListener>();
 
-            Evauate(config, listener);
+            Evaluate(config, listener);
 
             wavesconfig.Add(config);
             waveObject.Add(listener);
@@ -104,7 +104,7 @@ public class ZombieWaveInitializer : MonoBehaviour
         }
     }
     
-    public void Evauate(WaveConfig config, WaveTriggeredSpawnerListener wave)
+    public void Evaluate(WaveConfig config, WaveTriggeredSpawnerListener wave)
     {
         wave.firstDoor = config.firstDoor;
         wave.secondDoor = config.secondDoor;

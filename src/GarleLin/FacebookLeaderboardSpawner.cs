@@ -86,7 +86,7 @@ namespace GarleLin
                     // Parenting the row here is what makes IsSpawned true on the next Spawn call.
                     t.parent = transform;
 
-                    LeaderboardItem item = GetLoaderboardItem (t);
+                    LeaderboardItem item = GetLeaderboardItem (t);
                     // The rank is the list index plus one, so the third entry shows "3".
                     item.AssignValue (fbId, userName, (i + 1).ToString (), score);
                 }
@@ -104,7 +104,7 @@ namespace GarleLin
         /// Finds the item on the instance root first, then on any child, so prefabs with either
         /// layout work.
         /// </summary>
-        protected LeaderboardItem GetLoaderboardItem( Transform t)
+        protected LeaderboardItem GetLeaderboardItem( Transform t)
         {
             LeaderboardItem item = t.GetComponent<LeaderboardItem>();
             if (item != null)

@@ -101,7 +101,7 @@ namespace GarleLin
                 Transform t = pool.Spawn (prefab);
                 t.parent = transform;
 
-                LeaderboardItem item = GetLoaderboardItem (t);
+                LeaderboardItem item = GetLeaderboardItem (t);
                 // The Facebook account is picked so that the picture loader receives a Facebook
                 // user id and the row shows its username.
                 LinkedPlatformAccountModel acc = list[i].Profile.LinkedAccounts.Find(x => x.Platform == LoginIdentityProvider.Facebook);
@@ -117,7 +117,7 @@ namespace GarleLin
             loadingEffect.SetActive (false);    
         }
 
-        protected LeaderboardItem GetLoaderboardItem( Transform t)
+        protected LeaderboardItem GetLeaderboardItem( Transform t)
         {
             LeaderboardItem item = t.GetComponent<LeaderboardItem>();
             if (item != null)
