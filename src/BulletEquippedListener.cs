@@ -53,7 +53,7 @@ public class BulletEquippedListener : MonoBehaviour {
 		// RotateListener is looked up lazily. With no player in the scene, only the buttons
 		// change.
 		if(player == null) {
-			player = FindObjectOfType(typeof(RotateListener)) as RotateListener;
+			player = FindObjectOfType<RotateListener>();
 		}
 		if(player != null)
 		{
@@ -68,7 +68,7 @@ public class BulletEquippedListener : MonoBehaviour {
 		grenade.interactable = false;
 
 		if(player == null) {
-			player = FindObjectOfType(typeof(RotateListener)) as RotateListener;
+			player = FindObjectOfType<RotateListener>();
 		}
 		if(player != null)
 		{
@@ -82,7 +82,7 @@ public class BulletEquippedListener : MonoBehaviour {
 	public void OnPlayerSpawn(IMessage message)
 	{
 		if(player == null) {
-			player = FindObjectOfType(typeof(RotateListener)) as RotateListener;
+			player = FindObjectOfType<RotateListener>();
 		}
 			bullet.enabled = true;
 			grenade.enabled = true;

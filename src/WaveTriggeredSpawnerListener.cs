@@ -55,7 +55,7 @@ public class WaveTriggeredSpawnerListener : TriggeredSpawnerListener
         // here and in ItemSpawned.
         int hp = zombies[zombieCount].health;
         // Adds health minus one to the existing hit points, so health 5 adds 4.
-        k.GetComponent<Killable>().AddHitPoints(hp - 1);
+        k.AddHitPoints(hp - 1);
     }
 
     public override void ItemSpawned(TriggeredSpawner.EventType eType, Transform spawnedTrans)

@@ -62,8 +62,7 @@ public class ZombiePathListener : MonoBehaviour
     {
         if (bothDoor)
         {
-            System.DateTime now = System.DateTime.Now;
-            Random.seed = (int)now.Ticks;
+            Random.seed = (int)System.DateTime.Now.Ticks;
             // Random.Range with int arguments excludes the upper bound, so the index always falls
             // inside the list.
             randomSpline = Random.Range(0, pathswither.allDoorsPath.Count);
@@ -71,8 +70,7 @@ public class ZombiePathListener : MonoBehaviour
         }
         else if (firstDoor && !secondDoor)
         {
-            System.DateTime now = System.DateTime.Now;
-            Random.seed = (int)now.Ticks;
+            Random.seed = (int)System.DateTime.Now.Ticks;
             randomSpline = Random.Range(0, pathswither.firstDoorPath.Count);
             pathswither.FirstDoorPath(randomSpline);
         }

@@ -83,9 +83,7 @@ public class ZombieWaveInitializer : MonoBehaviour
     {
         foreach (var config in Config)
         {
-            string prefabName = string.Empty;
-
-            prefabName = config.name;
+            string prefabName = config.name;
 
             Transform wave = PoolBoss.Spawn(prefabName, Vector3.zero, Quaternion.identity ,GameObject.Find("PoolBoss").transform);
 

@@ -17,7 +17,7 @@ namespace GarleLin
 
 		public void OnInputFieldValueChanged (string text)
 		{
-			gameObject.SetActive(text.Length > 0 ? true : false);
+			gameObject.SetActive(text.Length > 0);
 		}
 	}
 }

@@ -30,11 +30,10 @@ namespace GarleLin
 			}
 			
 			for (int i = 0; i < elements.Count - 1; i++) { 
-                var newIndex = i;
                 // Clearing first stops repeated cascades from piling up duplicate chain links.
-                GetUIElement(elements[newIndex]).onInAnimationsFinish.RemoveAllListeners();
-                GameObject nextElement = elements[newIndex + 1];
-                GetUIElement(elements[newIndex]).onInAnimationsFinish.AddListener(()
+                GetUIElement(elements[i]).onInAnimationsFinish.RemoveAllListeners();
+                GameObject nextElement = elements[i + 1];
+                GetUIElement(elements[i]).onInAnimationsFinish.AddListener(()
                     => GetUIElement(nextElement).Show(false));
 			}
 

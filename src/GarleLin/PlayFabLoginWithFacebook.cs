@@ -19,8 +19,7 @@ namespace GarleLin
         /// </summary>
         public override void OnEnter()
         {
-            LoginWithFacebookRequest request;
-            request = new LoginWithFacebookRequest
+            LoginWithFacebookRequest request = new LoginWithFacebookRequest
             {     
                 AccessToken = AccessToken.CurrentAccessToken.TokenString,
                 CreateAccount = true
