@@ -15,7 +15,7 @@ namespace GarleLin
 
         public override void OnEnter()
         {
-            icon.Value = MadLayout.currentLayout.GetIcon(MadLevelManager.MadLevelProfile.GetProfileString("Fresh_Completed_Level")).gameObject;
+            icon.Value = MadLayout.currentLayout.GetIcon(MadLevelManager.MadLevelProfile.GetProfileString(MadLayout.FreshCompletedLevelProperty)).gameObject;
             Finish();
         }
     }
@@ -31,7 +31,7 @@ namespace GarleLin
 
         public override void OnEnter()
         {
-            icon.Value = MadLayout.currentLayout.GetIcon(MadLevelManager.MadLevelProfile.GetProfileString("Fresh_Unlocked_Level")).gameObject;
+            icon.Value = MadLayout.currentLayout.GetIcon(MadLevelManager.MadLevelProfile.GetProfileString(MadLayout.FreshUnlockedLevelProperty)).gameObject;
             Finish();
         }
     }
