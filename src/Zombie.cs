@@ -108,13 +108,13 @@ public class Zombie : MonoBehaviour
 
     /// <summary>
     /// The 1 damage lands three seconds later, so several queued coroutines can still hit after the
-    /// zombie has moved on, but none lands on a turnstile already down to one hit point.
+    /// zombie has moved on. The hit that finds one hit point breaks the turnstile, which turns its
+    /// Killable off, so no later hit lands.
     /// </summary>
     private IEnumerator TakeDamageTurnstile(Collider2D col)
     {
         yield return new WaitForSeconds(3f);
-        if (col.GetComponent<Killable>().CurrentHitPoints > 1)
-            col.GetComponent<Killable>().TakeDamage(1);
+        col.GetComponent<Killable>().TakeDamage(1);
     }
 
     public void OnTriggerExit2D(Collider2D col)

@@ -251,8 +251,13 @@ public class GameplayJobsTests
 		z.pathswither.move.speed = 5;
 		z.pathswither.AllDoordsPath(0);
 		var ts = new GameObject("turnstile") { tag = "turnstile" };
-		ts.AddComponent<Killable>().hitPoints = 2;
-		col = ts.AddComponent<BoxCollider2D>();
+		var l = ts.AddComponent<TurnstileKillableListener>();
+		l.killable = ts.AddComponent<Killable>();
+		l.killable.hitPoints = 2;
+		l.killable.listener = l;
+		col = l.collider = ts.AddComponent<BoxCollider2D>();
+		l.sprite = ts.AddComponent<SpriteRenderer>();
+		l.destroySprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
 		return z;
 	}
 
@@ -274,7 +279,8 @@ public class GameplayJobsTests
 		Engine.Run(2.9f);
 		Assert.Equal(2, hp.CurrentHitPoints);
 		Engine.Run(0.2f);
-		Assert.Equal(1, hp.CurrentHitPoints);
+		var l = col.GetComponent<TurnstileKillableListener>();
+		Assert.True(!col.enabled && !hp.enabled && l.sprite.sprite == l.destroySprite && hp.CurrentHitPoints == 1);
 		Stay(z, col, 9);
 		Engine.Run(0.2f);
 		Assert.Equal(0f, z.transform.position.x, 3);
