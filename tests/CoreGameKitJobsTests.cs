@@ -50,7 +50,7 @@ public class CoreGameKitJobsTests
 
 	static Transform Spawn(string item) { return PoolBoss.SpawnInPool(item, Vector3.zero, Quaternion.identity); }
 
-	static Sprite NewSprite() { return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero); }
+	internal static Sprite NewSprite() { return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero); }
 
 	class LivesRelay : WorldVariableListener
 	{

@@ -257,7 +257,7 @@ public class GameplayJobsTests
 		l.killable.listener = l;
 		col = l.collider = ts.AddComponent<BoxCollider2D>();
 		l.sprite = ts.AddComponent<SpriteRenderer>();
-		l.destroySprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+		l.destroySprite = CoreGameKitJobsTests.NewSprite();
 		return z;
 	}
 
